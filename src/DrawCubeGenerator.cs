@@ -52,7 +52,7 @@ public class DrawCubeGenerator : MonoBehaviour
                 Vector3 basePos = touchPos;
 
                 // x軸の距離が大きい時
-                if (xDiff > yDiff)
+                if (xDiff >= yDiff)
                 {
 
                     while (Mathf.Abs(basePos.x - touchPos.x) < xDiff)
@@ -84,8 +84,6 @@ public class DrawCubeGenerator : MonoBehaviour
 
                     }
                 }
-                // When xDiff equals yDiff, neither branch runs and no cubes are placed for that
-                // move.
                 if (xDiff < yDiff)
                 {
                     while (Mathf.Abs(basePos.y - touchPos.y) < yDiff)

@@ -58,6 +58,11 @@ public class GameTests
         Assert.True(cubes.Count(cube => Turned(cube, 0.894f, 0.447f)) >= 20);
         Assert.True(cubes.Count(cube => Turned(cube, 0, 1) && cube.transform.position.x == 1f) >= 20);
         Assert.Equal(cubes.Length, cubes.Count(cube => Turned(cube, 0.894f, 0.447f) || Turned(cube, 0, 1)));
+        // A stroke at exactly 45 degrees lays cubes too.
+        Play("press 0 0", "button Stage1", "touch Enemy", "put Player 0 0", "press 400 300 450 350");
+        GameObject[] diagonal = GameObject.FindGameObjectsWithTag("CubeLine");
+        Assert.True(diagonal.Length >= 10);
+        Assert.All(diagonal, cube => Assert.True(Turned(cube, 0.707f, 0.707f) && cube.transform.position.x == cube.transform.position.y));
     }
 
     [Fact]
