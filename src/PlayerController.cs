@@ -54,8 +54,8 @@ public class PlayerController : MonoBehaviour
                 rigid2D.velocity = Vector2.zero;
                 alive = false;
                 rigid2D.velocity = Vector2.zero;
-                GameObject gameD = new GameObject("GameDirector");
-                GameDirector gameDirector = gameD.AddComponent<GameDirector>();
+                GameObject gameD = GameObject.Find("GameDirector");
+                GameDirector gameDirector = gameD.GetComponent<GameDirector>();
                 StartCoroutine(gameDirector.GameOver());
 
             }
@@ -81,9 +81,9 @@ public class PlayerController : MonoBehaviour
     // プレイヤーに触れたら消させるスクリプト
     private void OnTriggerEnter2D(Collider2D coll)
     {
-        // A fresh GameDirector object is made on every trigger contact to reach its methods.
-        GameObject gameD = new GameObject("GameDirector");
-        GameDirector gameDirector = gameD.AddComponent<GameDirector>();
+        // The stage's own GameDirector, which also holds the music.
+        GameObject gameD = GameObject.Find("GameDirector");
+        GameDirector gameDirector = gameD.GetComponent<GameDirector>();
 
         // 取ったコインを消す処理
         if (coll.gameObject.tag == "Coin")
