@@ -51,11 +51,9 @@ public class PlayerController : MonoBehaviour
 
             if (this.transform.position.y < -5.5f)
             {
-                rigid2D.velocity = Vector2.zero;
                 alive = false;
                 rigid2D.velocity = Vector2.zero;
-                GameObject gameD = GameObject.Find("GameDirector");
-                GameDirector gameDirector = gameD.GetComponent<GameDirector>();
+                GameDirector gameDirector = GameObject.Find("GameDirector").GetComponent<GameDirector>();
                 StartCoroutine(gameDirector.GameOver());
 
             }
@@ -69,10 +67,10 @@ public class PlayerController : MonoBehaviour
             if (speedx < maxRunSpeed)
             {
                 Vector2 normal = coll.contacts[0].normal;
-                Vector2 nnormal = normal.normalized;
+                Vector2 unitNormal = normal.normalized;
                 // Removes the velocity part along the contact normal, leaving the part along the
                 // line, so pushing keeps the player moving along the drawn slope.
-                Vector2 vel = rigid2D.velocity - Vector2.Dot(rigid2D.velocity, nnormal) * normal;
+                Vector2 vel = rigid2D.velocity - Vector2.Dot(rigid2D.velocity, unitNormal) * normal;
 
                 rigid2D.AddForce(vel);
             }
@@ -82,8 +80,7 @@ public class PlayerController : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D coll)
     {
         // The stage's own GameDirector, which also holds the music.
-        GameObject gameD = GameObject.Find("GameDirector");
-        GameDirector gameDirector = gameD.GetComponent<GameDirector>();
+        GameDirector gameDirector = GameObject.Find("GameDirector").GetComponent<GameDirector>();
 
         // 取ったコインを消す処理
         if (coll.gameObject.tag == "Coin")
