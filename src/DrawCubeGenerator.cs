@@ -125,10 +125,10 @@ public class DrawCubeGenerator : MonoBehaviour
     {
         if (delta < doubleTouchTime)
         {
-            GameObject[] tags = GameObject.FindGameObjectsWithTag("CubeLine");
-            foreach (GameObject tag in tags)
+            GameObject[] cubeLines = GameObject.FindGameObjectsWithTag("CubeLine");
+            foreach (GameObject cubeLine in cubeLines)
             {
-                Destroy(tag);
+                Destroy(cubeLine);
             }
         }
         delta = 0f;
