@@ -34,10 +34,10 @@ public class FlyEnemyGanerator : MonoBehaviour
             // The timer resets, so one enemy spawns about every span seconds.
             delta = 0;
             //空飛ぶ敵生成
-            GameObject egg = Instantiate(flyEnemyPrefab);
+            GameObject flyEnemy = Instantiate(flyEnemyPrefab);
             // The integer overload excludes the top value, so y is a whole number from -4 to 4.
             appearancePositionY = Random.Range(-4, 5);
-            egg.transform.position = new Vector2(appearancePositionX, appearancePositionY);
+            flyEnemy.transform.position = new Vector2(appearancePositionX, appearancePositionY);
         }
 
 
