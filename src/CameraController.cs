@@ -18,6 +18,6 @@ public class CameraController : MonoBehaviour
         this.transform.position = new Vector3(
             player.transform.position.x,
             this.transform.position.y,
-            this.transform.position.z); ;
+            this.transform.position.z);
     }
 }
